@@ -114,6 +114,11 @@ public class EnemyBaseClass : MonoBehaviour
 		redAmount 	+= colourValueAtLoc[0]*Time.deltaTime*colourPickUpModifier;
 		greenAmount	+= colourValueAtLoc[1]*Time.deltaTime*colourPickUpModifier;
 		blueAmount	+= colourValueAtLoc[2]*Time.deltaTime*colourPickUpModifier;
+
+		if (!changedColour && redAmount + greenAmount + blueAmount > 0)
+		{
+			StartCoroutine(changeBorder());
+		}
 	}
 
 	//Outline turns white when colour is picked up

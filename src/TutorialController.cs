@@ -159,6 +159,12 @@ public class TutorialController : GameController
             chromaticController.distortionOffsets[0] = Mathf.Max(chromaticController.distortionOffsets[0] * (GlobalVariables.getAberrationFadeAmount() * Time.fixedDeltaTime), 0);
             chromaticController.distortionOffsets[1] = Mathf.Max(chromaticController.distortionOffsets[1] * (GlobalVariables.getAberrationFadeAmount() * Time.fixedDeltaTime), 0);
             chromaticController.distortionOffsets[2] = Mathf.Max(chromaticController.distortionOffsets[2] * (GlobalVariables.getAberrationFadeAmount() * Time.fixedDeltaTime), 0);
+
+            // Back pauses once the tutorial runs; on the title it skips (processState0).
+            if (allowInput && Input.GetButtonDown("Back"))
+            {
+                pauseGame();
+            }
         } else {
             checkPause();
         }

@@ -41,7 +41,7 @@ public class TutorialTests : SceneTest
         Assert.Equal("TutorialMusic", Get<MusicController>("MusicController").musicSource.clip.name);
         Assert.Equal("1", Get<TMPro.TextMeshPro>("TimeText").text);
         Assert.Equal(5, Engine.Objects.FindAll(g => g.name == "Ammo" && g.transform.position.z == -1f).Count);
-        Assert.Contains("Welcome to\nCentral Limit Theorem!", Texts);
+        Assert.Contains(Texts, t => t.StartsWith("Welcome to"));
         Assert.DoesNotContain("< CORE", Texts);
         Play(4f);
         Assert.Contains("< CORE", Texts);

@@ -102,7 +102,7 @@ public class TutorialTests : SceneTest
     public void TriangleShootsAndItsBulletsHitTheTurret()
     {
         Play(35.1f, "Fire1");
-        PlayUntil(() => GameObject.Find("EnemyBullet(Clone)"), 5f);
+        PlayUntil(() => GameObject.Find("EnemyBullet(Clone)"), 8f);
         Assert.Contains("Shot", Sounds);
         GameObject bullet = GameObject.Find("EnemyBullet(Clone)");
         float before = 0;

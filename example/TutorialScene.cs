@@ -90,7 +90,6 @@ public static class TutorialScene
         Physics2D.IgnoreLayerCollision(ENEMY, ENEMY);
         Physics2D.IgnoreLayerCollision(ENEMY, ENEMY_BULLET);
         Physics2D.IgnoreLayerCollision(ENEMY_BULLET, ENEMY_BULLET);
-        Physics2D.IgnoreLayerCollision(ENEMY, 9);
 
         // Ink canvases of 1024 pixels over 90 units; enemies start at half that width.
         MeshRenderer red = quad("RedInk", 90, 3, Color.cyan, new Texture2D(1024, 1024));
@@ -127,9 +126,6 @@ public static class TutorialScene
         core.SolidColour = solid;
         core.gameObject.layer = 8;
         core.gameObject.AddComponent<CircleCollider2D>().radius = 4.1f;
-        CircleCollider2D turret = place<CircleCollider2D>("Turret", 0, 0);
-        turret.gameObject.layer = 9;
-        turret.radius = 6f;
 
         ControlController controls = place<ControlController>("ControlController", 40, 0, -9);
         controls.SolidColour = solid;

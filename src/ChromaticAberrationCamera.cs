@@ -45,14 +45,17 @@ public class ChromaticAberrationCamera : MonoBehaviour
             return;
         }
 
-        material.SetTexture("_NoiseTexture", NoiseTexture);
+        if (curShader != null)
+        {
+            material.SetTexture("_NoiseTexture", NoiseTexture);
+        }
     }
 
     void OnRenderImage(RenderTexture sourceTexture, RenderTexture destTexture)
     {
         // If OnDisable destroyed the material, a fresh one is built without the noise texture,
         // because Start does not run again.
-        if (material.GetTexture("_NoiseTexture") == null)
+        if (curShader != null && material.GetTexture("_NoiseTexture") == null)
         {
             material.SetTexture("_NoiseTexture", NoiseTexture);
         }

@@ -56,8 +56,8 @@ public class EnemyBulletController : MonoBehaviour
 	//or central plant
 	void OnTriggerEnter2D(Collider2D col)
 	{
-		// Any trigger destroys the bullet, but only layer 9 damages the planet, by 5.
-		if(col.gameObject.layer == 9)
+		// Any trigger destroys the bullet, but only layer 8, the planet, takes damage, by 5.
+		if(col.gameObject.layer == 8)
 		{
 			// Requires passGameController to have run first, or gameController is null here.
 			gameController.centralPlanetHit(5);

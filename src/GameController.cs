@@ -3,7 +3,7 @@
  *   TRILAYER    = 0  triangles, red ink (shown as cyan): an enemy that gathers red shoots more
  *   SQUARELAYER = 1  squares, green ink (shown as magenta): green makes it weave
  *   PENTLAYER   = 2  pentagons, blue ink (shown as yellow): blue makes it orbit
- * Unity layers: 8 the core, 9 the turret, 10 a player bullet.
+ * Unity layers: 8 the core, 10 a player bullet.
  *
  * The state of a game scene: ink, health, score, ammo and the pause menu. TutorialController
  * derives from it and runs its Start and Update.

@@ -49,7 +49,9 @@ public class PartsTests : SceneTest
         Assert.NotSame(material, Graphics.lastMaterial);
         Assert.Same(chromatic.NoiseTexture, Graphics.lastMaterial.GetTexture("_NoiseTexture"));
 
+        chromatic.enabled = false;
         chromatic.curShader = null;
+        chromatic.enabled = true;
         Play(1f / 60f);
         Assert.Null(Graphics.lastMaterial);
     }

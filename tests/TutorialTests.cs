@@ -99,7 +99,7 @@ public class TutorialTests : SceneTest
     }
 
     [Fact]
-    public void TriangleShootsAndItsBulletsHitTheTurret()
+    public void TriangleShootsAndItsBulletsHitTheCore()
     {
         Play(35.1f, "Fire1");
         PlayUntil(() => GameObject.Find("EnemyBullet(Clone)"), 8f);

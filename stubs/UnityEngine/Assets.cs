@@ -37,7 +37,10 @@ namespace UnityEngine
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-        public Material(Shader shader) { }
+        public Material(Shader shader)
+        {
+            if (shader == null) throw new System.ArgumentNullException(nameof(shader));
+        }
 
         public Material(Material source)
         {

@@ -99,12 +99,12 @@ public class ControlController : MonoBehaviour
 
         // The groups are placed after building: x -25 holds the rotate keys, 0 the pause keys and
         // 25 the fire keys. The rows are at y 17.5 and 7.5, with labels below at y 0.
-        arrows.transform.localPosition = (Vector3)new Vector2(-25, 17.5f);
-        wasd.transform.localPosition = (Vector3)new Vector2(-25, 7.5f);
-        fireInput.transform.localPosition = (Vector3)new Vector2(25, 17.5f);
-        ctrlInput.transform.localPosition = (Vector3)new Vector2(25, 7.5f);
-        escInput.transform.localPosition = (Vector3)new Vector2(0, 17.5f);
-        pInput.transform.localPosition = (Vector3)new Vector2(0, 7.5f);
+        arrows.transform.localPosition = new Vector2(-25, 17.5f);
+        wasd.transform.localPosition = new Vector2(-25, 7.5f);
+        fireInput.transform.localPosition = new Vector2(25, 17.5f);
+        ctrlInput.transform.localPosition = new Vector2(25, 7.5f);
+        escInput.transform.localPosition = new Vector2(0, 17.5f);
+        pInput.transform.localPosition = new Vector2(0, 7.5f);
     }
 
     void createKeyTexts()
@@ -118,7 +118,7 @@ public class ControlController : MonoBehaviour
         // The text container resizes to fit the string instead of wrapping it inside the prefab's
         // box.
         rotateText.autoSizeTextContainer = true;
-        rotateDesc.transform.localPosition = (Vector3)new Vector2(-25, 0);
+        rotateDesc.transform.localPosition = new Vector2(-25, 0);
 
         GameObject pauseDesc = Instantiate(controlText, transform, false);
         pauseDesc.name = "pauseText";
@@ -127,7 +127,7 @@ public class ControlController : MonoBehaviour
         pauseText.color = Color.magenta;
         pauseText.fontSize = 28;
         pauseText.autoSizeTextContainer = true;
-        pauseDesc.transform.localPosition = (Vector3)new Vector2(0, 0);
+        pauseDesc.transform.localPosition = new Vector2(0, 0);
 
         GameObject fireDesc = Instantiate(controlText, transform, false);
         fireDesc.name = "fireText";
@@ -136,7 +136,7 @@ public class ControlController : MonoBehaviour
         fireText.color = Color.yellow;
         fireText.fontSize = 28;
         fireText.autoSizeTextContainer = true;
-        fireDesc.transform.localPosition = (Vector3)new Vector2(25, 0);
+        fireDesc.transform.localPosition = new Vector2(25, 0);
     }
 
     void createJoystickShapes()
@@ -164,8 +164,8 @@ public class ControlController : MonoBehaviour
 
         // The gamepad cluster sits below the labels, with the sticks at y -17 and the buttons at y
         // -10.
-        leftStickInput.transform.localPosition = (Vector3)new Vector2(-9, -17);
-        rightStickInput.transform.localPosition = (Vector3)new Vector2(9, -17);
+        leftStickInput.transform.localPosition = new Vector2(-9, -17);
+        rightStickInput.transform.localPosition = new Vector2(9, -17);
         menuButtons.transform.localPosition = new Vector3(0, -10);
         faceButtons.transform.localPosition = new Vector3(14, -10);
     }

@@ -388,10 +388,11 @@ public class TutorialController : GameController
         temp.GetComponent<TextMeshPro>().color = new Color(1,1,0,0);
 
 
-        // enemyTypes index picks the kind: 2 orbits, 1 weaves, 0 shoots, matching the hints.
-        GameObject enemy = Instantiate(enemyTypes[2]);
+        // enemyTypes is indexed by layer: pentagons orbit, squares weave, triangles shoot, matching
+        // the hints.
+        GameObject enemy = Instantiate(enemyTypes[PENTLAYER]);
         enemy.GetComponent<EnemyBaseClass>().startEnemy(this, -75f, worldToPixelAddition, 4f, 8f);
-        musicController.playEnemySpawnSounds(2);
+        musicController.playEnemySpawnSounds(PENTLAYER);
 
 
        
@@ -433,9 +434,9 @@ public class TutorialController : GameController
         ttc.startText("Magenta Squares WEAVE");
         temp.GetComponent<TextMeshPro>().color = new Color(1,0,1,0);
 
-        GameObject enemy = Instantiate(enemyTypes[1]);
+        GameObject enemy = Instantiate(enemyTypes[SQUARELAYER]);
         enemy.GetComponent<EnemyBaseClass>().startEnemy(this, 0f, worldToPixelAddition, 4f, 12f);
-        musicController.playEnemySpawnSounds(1);
+        musicController.playEnemySpawnSounds(SQUARELAYER);
 
 
     }
@@ -473,9 +474,9 @@ public class TutorialController : GameController
         ttc.startText("Cyan Triangles SHOOT\nBullets only hit your turret");
         temp.GetComponent<TextMeshPro>().color = new Color(0,1,1,0);
 
-        GameObject enemy = Instantiate(enemyTypes[0]);
+        GameObject enemy = Instantiate(enemyTypes[TRILAYER]);
         enemy.GetComponent<EnemyBaseClass>().startEnemy(this, 75f, worldToPixelAddition, 4f, 14f);
-        musicController.playEnemySpawnSounds(0);
+        musicController.playEnemySpawnSounds(TRILAYER);
 
 
     }
@@ -593,9 +594,9 @@ public class TutorialController : GameController
 
         // Spawned at position 0, the same as the weaving square, so it passes through the ink laid
         // by addMoreInk.
-        GameObject enemy = Instantiate(enemyTypes[0]);
+        GameObject enemy = Instantiate(enemyTypes[TRILAYER]);
         enemy.GetComponent<EnemyBaseClass>().startEnemy(this, 0.0f, worldToPixelAddition, 4f, 14f);
-        musicController.playEnemySpawnSounds(0);
+        musicController.playEnemySpawnSounds(TRILAYER);
 
 
 
